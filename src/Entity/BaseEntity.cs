@@ -213,11 +213,12 @@ namespace ShipCraft.NetworkProtocol.Entity
 			// so the same changes are sent again on every write until the next save.
 			if (writeDiff) PropertyState = this.Diff();
 
+			//записать id Сетевого объекта, даже если изменений нет: получатель всегда читает его
+			msg.Write(this.Id);
+
 			//если есть данные
 			if (PropertyState != null && PropertyState.Count > 0)
 			{
-				//записать id Сетевого объекта
-				msg.Write(this.Id);
 				// Each property writes its own id before its value, and ReadFromMessage reads in
 				// the same id-then-value order.
 				foreach (EntityProperty property in PropertyState)
@@ -262,7 +263,7 @@ namespace ShipCraft.NetworkProtocol.Entity
 					// The state is restored so that a partial read does not change the entity, and
 					// the exception is then rethrown wrapped.
 					this.RestoreState();
-					throw new NotImplementedException(string.Format("Can not read property with ID = {0}.", propertyId), e);
+					throw new NetException(string.Format("Can not read property with ID = {0}.", propertyId), e);
 				}
 			}
 			//обновить все свойства

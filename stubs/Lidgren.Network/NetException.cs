@@ -8,5 +8,9 @@ namespace Lidgren.Network
         public NetException(string message) : base(message)
         {
         }
+
+        public NetException(string message, Exception inner) : base(message, inner)
+        {
+        }
     }
 }

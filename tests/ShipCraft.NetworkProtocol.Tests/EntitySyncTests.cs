@@ -72,6 +72,9 @@ namespace ShipCraft.NetworkProtocol.Tests
 
                 Assert.True(Sync(entity, true));
                 Assert.Equal(new[] { 1f, 0f, 0f, 0f, 0f, 0f, 2f }, Values(entity));
+
+                entity.SaveState();
+                Assert.True(Sync(entity, true));
             }
         }
 
@@ -92,7 +95,7 @@ namespace ShipCraft.NetworkProtocol.Tests
                 bad.Write(99);
                 bad.Write(6f);
 
-                Assert.Throws<NotImplementedException>(() => MessageProcessor.Instance.ProcessIncommingMessage(Wire.Receive(bad)));
+                Assert.Throws<NetException>(() => MessageProcessor.Instance.ProcessIncommingMessage(Wire.Receive(bad)));
                 Assert.Equal(new float[7], Values(entity));
             }
         }
