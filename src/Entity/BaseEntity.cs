@@ -290,7 +290,7 @@ namespace ShipCraft.NetworkProtocol.Entity
 			if (this.prevPropertyState != null) this.prevPropertyState.Clear();
 			// Gives the id back for reuse and sets the factory slot to null, so GetEntity returns
 			// null for this id afterwards.
-			EntityFactory.Instance.AddEntityId(this.Id);
+			EntityFactory.Instance.FreeEntityId(this.Id);
 		}
 	}
 }

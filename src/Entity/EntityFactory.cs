@@ -96,7 +96,7 @@ namespace ShipCraft.NetworkProtocol.Entity
         /// Освободить идентификатор сущности
         /// </summary>
         /// <param name="Id">Id сущности</param>
-        internal void AddEntityId(int Id)
+        internal void FreeEntityId(int Id)
         {
             // Throws ArgumentOutOfRangeException for an id that is outside the list.
             this.entityList[Id] = null;
